@@ -72,6 +72,11 @@ namespace com.belmerex.DailyPrayerTime
             fm = this.FragmentManager;           
             CheckInternetConnection();
         }
+        protected override void OnResume()
+        {
+            base.OnResume();
+            Rate();
+        }
         public bool CheckInternetConnection()
         {
             string CheckUrl = "http://times-portal.example";
@@ -81,6 +86,7 @@ namespace com.belmerex.DailyPrayerTime
                 HttpWebRequest iNetRequest = (HttpWebRequest)WebRequest.Create(CheckUrl);
                 // Set the Timeout to 5 seconds.
                 iNetRequest.Timeout = 5000;
+                iNetRequest.Proxy = new ProxyInfoProvider().GetProxySettings();
                 // Attempt to get the response
                 WebResponse iNetResponse = iNetRequest.GetResponse();
                 iNetResponse.Close();

@@ -1,0 +1,9 @@
+using System.Net;
+
+namespace com.belmerex.DailyPrayerTime
+{
+    public interface IProxyInfoProvider
+    {
+        WebProxy GetProxySettings();
+    }
+}

@@ -1,0 +1,66 @@
+// Stand-in for the Android device that runs the app: its settings, the app's files, posted work, the activity lifecycle and what the screen shows.
+using System.Reflection;
+using System.Xml.Linq;
+using Android.App;
+using Android.Content;
+using Android.Runtime;
+using Android.Webkit;
+
+namespace Android
+{
+    public static class Host
+    {
+        public static readonly List<string> Shown = new List<string>();
+        internal static readonly Dictionary<string, SharedPreferences> Preferences = new Dictionary<string, SharedPreferences>();
+        internal static string Installer;
+        internal static bool PlayServices;
+        static readonly Queue<Action> posted = new Queue<Action>();
+        static Type resource;
+
+        public static void Boot(string installer, bool playServices)
+        {
+            Installer = installer;
+            PlayServices = playServices;
+            Shown.Clear();
+            Preferences.Clear();
+            posted.Clear();
+            CookieManager.Instance = new CookieManager();
+        }
+
+        public static Activity Start(Type type)
+        {
+            resource = type.Assembly.GetType(type.Assembly.GetCustomAttribute<ResourceDesignerAttribute>().FullName);
+            Show("activity: " + type.Name);
+            var activity = (Activity)Activator.CreateInstance(type);
+            activity.OnCreate(null);
+            Run();
+            activity.OnResume();
+            Run();
+            return activity;
+        }
+
+        public static void Run()
+        {
+            while (posted.Count > 0)
+            {
+                posted.Dequeue()();
+            }
+        }
+
+        public static void Show(string line)
+        {
+            Shown.Add(line);
+            Console.WriteLine(line);
+        }
+
+        internal static void Post(Action work) => posted.Enqueue(work);
+
+        internal static string File(string path) => Path.Combine(AppContext.BaseDirectory, path);
+
+        internal static string Name(string kind, int id) => resource.GetNestedType(kind).GetFields().First(f => (int)f.GetValue(null) == id).Name;
+
+        internal static int Id(string name) => (int)resource.GetNestedType("Id").GetField(name).GetValue(null);
+
+        internal static string Text(string name) => XElement.Load(File("Resources/values/Strings.xml")).Elements().First(e => (string)e.Attribute("name") == name).Value;
+    }
+}
