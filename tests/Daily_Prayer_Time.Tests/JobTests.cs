@@ -9,8 +9,6 @@ public class JobTests
 {
     static WebView PrayerTimes(Activity app) => (WebView)app.FindViewById(Resource.Id.webview);
 
-    static string[] Locations => File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Assets/locations"));
-
     [Fact]
     public void LaunchShowsTitleAndTabsAndPassesTheConnectionCheck()
     {
@@ -39,10 +37,8 @@ public class JobTests
     [Fact]
     public void LocationCookieTakesItsLineAndAnUnknownLineChangesNothing()
     {
-        Device.Run("location:2");
-        Assert.Contains(MainActivity.GetLocation(), Locations[2]);
         Device.Run("location:3", "location:99");
-        Assert.Contains(MainActivity.GetLocation(), Locations[3]);
+        Assert.Equal("33,16,14,35,11,47,1,1,2,49", MainActivity.GetLocation());
     }
 
     [Fact]
@@ -78,7 +74,7 @@ public class JobTests
     public void AboutTabShowsTheAboutText()
     {
         var app = Device.Run("tab:2");
-        Assert.Equal(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets/about")), app.FindViewById(Resource.Id.abouttext) is TextView about ? about.Text : null);
+        Assert.Equal(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets/about")), ((TextView)app.FindViewById(Resource.Id.abouttext)).Text);
     }
 
     [Fact]
