@@ -29,7 +29,7 @@ namespace Android
 
         public static Activity Start(Type type)
         {
-            resource = type.Assembly.GetType(type.Assembly.GetCustomAttribute<ResourceDesignerAttribute>().FullName);
+            resource ??= type.Assembly.GetType(type.Assembly.GetCustomAttribute<ResourceDesignerAttribute>().FullName);
             Show("activity: " + type.Name);
             var activity = (Activity)Activator.CreateInstance(type);
             activity.OnCreate(null);
