@@ -1,4 +1,5 @@
-// Stand-in for the Android device that runs the app: its settings, the app's files, posted work, the activity lifecycle and what the screen shows.
+// Stand-in for the Android device that runs the app: its settings, the app's files, posted work (the UI thread's looper, also for awaits), the activity lifecycle and what the screen shows.
+using System.Collections.Concurrent;
 using System.Reflection;
 using System.Xml.Linq;
 using Android.App;
@@ -14,7 +15,8 @@ namespace Android
         internal static readonly Dictionary<string, SharedPreferences> Preferences = new Dictionary<string, SharedPreferences>();
         internal static string Installer;
         internal static bool PlayServices;
-        static readonly Queue<Action> posted = new Queue<Action>();
+        static BlockingCollection<Action> posted = new BlockingCollection<Action>();
+        static readonly Looper looper = new Looper();
         static Type resource;
 
         public static void Boot(string installer, bool playServices)
@@ -23,7 +25,9 @@ namespace Android
             PlayServices = playServices;
             Shown.Clear();
             Preferences.Clear();
-            posted.Clear();
+            posted = new BlockingCollection<Action>();
+            looper.operations = 0;
+            SynchronizationContext.SetSynchronizationContext(looper);
             CookieManager.Instance = new CookieManager();
         }
 
@@ -33,7 +37,10 @@ namespace Android
             Show("activity: " + type.Name);
             var activity = (Activity)Activator.CreateInstance(type);
             activity.OnCreate(null);
-            Run();
+            while (posted.TryTake(out var work))
+            {
+                work();
+            }
             activity.OnResume();
             Run();
             return activity;
@@ -41,9 +48,9 @@ namespace Android
 
         public static void Run()
         {
-            while (posted.Count > 0)
+            while (posted.Count > 0 || looper.operations > 0)
             {
-                posted.Dequeue()();
+                posted.Take()();
             }
         }
 
@@ -53,7 +60,7 @@ namespace Android
             Console.WriteLine(line);
         }
 
-        internal static void Post(Action work) => posted.Enqueue(work);
+        internal static void Post(Action work) => posted.Add(work);
 
         internal static string File(string path) => Path.Combine(AppContext.BaseDirectory, path);
 
@@ -62,5 +69,14 @@ namespace Android
         internal static int Id(string name) => (int)resource.GetNestedType("Id").GetField(name).GetValue(null);
 
         internal static string Text(string name) => XElement.Load(File("Resources/values/Strings.xml")).Elements().First(e => (string)e.Attribute("name") == name).Value;
+    }
+
+    class Looper : SynchronizationContext
+    {
+        internal int operations;
+
+        public override void Post(SendOrPostCallback d, object state) => Host.Post(() => d(state));
+        public override void OperationStarted() => Interlocked.Increment(ref operations);
+        public override void OperationCompleted() => Interlocked.Decrement(ref operations);
     }
 }

@@ -1,8 +1,11 @@
-// Stand-in for Mono.Android's Android.Webkit and Android.Net types: a WebView that fetches pages through the device proxy with CookieManager's cookies and runs the calls of its JavaScript interfaces.
+// Stand-in for Mono.Android's Android.Webkit and Android.Net types: a WebView that fetches pages through the device proxy with CookieManager's cookies and runs javascript: URLs (Jint) with its JavaScript interfaces, atob and a document whose head runs appended scripts.
 using System.Net;
 using System.Reflection;
-using System.Text.RegularExpressions;
+using System.Text;
 using Android.Views;
+using Jint;
+using Jint.Runtime;
+using Jint.Runtime.Interop;
 
 namespace Android.Webkit
 {
@@ -28,14 +31,21 @@ namespace Android.Webkit
         {
             if (url.StartsWith("javascript:"))
             {
-                foreach (Match call in Regex.Matches(url, @"(\w+)\.(\w+)\("))
+                var engine = new Engine(options => options.SetTypeResolver(new TypeResolver { MemberFilter = member => member.GetCustomAttribute<JavascriptInterfaceAttribute>() != null }));
+                foreach (var item in interfaces)
                 {
-                    var target = interfaces.GetValueOrDefault(call.Groups[1].Value);
-                    var method = target?.GetType().GetMethod(call.Groups[2].Value);
-                    if (method?.GetCustomAttribute<JavascriptInterfaceAttribute>() != null)
-                    {
-                        method.Invoke(target, null);
-                    }
+                    engine.SetValue(item.Key, item.Value);
+                }
+                engine.SetValue("atob", new Func<string, string>(data => Encoding.Latin1.GetString(Convert.FromBase64String(data))));
+                engine.SetValue("run", new Action<string>(script => engine.Execute(script)));
+                try
+                {
+                    engine.Execute("var window = this, document = { createElement: function () { return {}; }, getElementsByTagName: function () { return { item: function () { return { appendChild: function (script) { run(script.innerText || ''); } }; } }; } };");
+                    engine.Execute(url.Substring(11));
+                }
+                catch (JavaScriptException e)
+                {
+                    Host.Show("console: " + e.Message);
                 }
                 return;
             }

@@ -23,6 +23,7 @@ public class JobTests
         Device.Run("--offline");
         var message = Host.Shown.Single(line => line.StartsWith("dialog: ")).Substring(8);
         Assert.Contains("error tracked: " + message + " (Location=Startup, Type=Connection)", Host.Shown);
+        Assert.True(Host.Shown.IndexOf("webview loads http://times-portal.example/") < Host.Shown.FindIndex(line => line.StartsWith("error tracked")));
     }
 
     [Fact]
@@ -31,6 +32,10 @@ public class JobTests
         var page = PrayerTimes(Device.Run());
         Assert.Equal("http://times-portal.example/", page.Url);
         Assert.Contains("name=\"location\"", page.Page);
+        Assert.Equal("toast: ...", Host.Shown.Last());
+        MainActivity.jsInjection = "var app = JSInterface, quote = '\"';\napp.doThings();";
+        Host.Shown.Clear();
+        page.LoadUrl(page.Url);
         Assert.Equal("toast: ...", Host.Shown.Last());
     }
 

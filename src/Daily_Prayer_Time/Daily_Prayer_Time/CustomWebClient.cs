@@ -51,8 +51,8 @@ namespace com.belmerex.DailyPrayerTime
         {
             try
             {
-                String encoded = Android.Util.Base64.EncodeToString((System.Text.Encoding.Unicode.GetBytes(MainActivity.jsInjection)), Android.Util.Base64Flags.NoWrap);
-                view.LoadUrl("javascript:(function() {var parent = document.getElementsByTagName('head').item(0);var script = document.createElement('script');script.type = 'text/javascript';script.innerText = " + MainActivity.jsInjection + "parent.appendChild(script)})()");
+                String encoded = Android.Util.Base64.EncodeToString((System.Text.Encoding.UTF8.GetBytes(MainActivity.jsInjection)), Android.Util.Base64Flags.NoWrap);
+                view.LoadUrl("javascript:(function() {var parent = document.getElementsByTagName('head').item(0);var script = document.createElement('script');script.type = 'text/javascript';script.innerText = window.atob('" + encoded + "');parent.appendChild(script)})()");
             }
             catch { }
         }

@@ -34,7 +34,7 @@ namespace com.belmerex.DailyPrayerTime
         public static AssetManager assets;
         public static FragmentManager fm;
 
-        protected override void OnCreate(Bundle savedInstanceState)
+        protected override async void OnCreate(Bundle savedInstanceState)
         {
             AppCenter.Start("YOUR_APPCENTER_SECRET", typeof(Analytics), typeof(Crashes));
             base.OnCreate(savedInstanceState);
@@ -70,14 +70,14 @@ namespace com.belmerex.DailyPrayerTime
             Android.Util.DisplayMetrics displaymetrics = new Android.Util.DisplayMetrics();
             WindowManager.DefaultDisplay.GetMetrics(displaymetrics);
             fm = this.FragmentManager;           
-            CheckInternetConnection();
+            await CheckInternetConnection();
         }
         protected override void OnResume()
         {
             base.OnResume();
             Rate();
         }
-        public bool CheckInternetConnection()
+        public async System.Threading.Tasks.Task<bool> CheckInternetConnection()
         {
             string CheckUrl = "http://times-portal.example";
             try
@@ -88,7 +88,7 @@ namespace com.belmerex.DailyPrayerTime
                 iNetRequest.Timeout = 5000;
                 iNetRequest.Proxy = new ProxyInfoProvider().GetProxySettings();
                 // Attempt to get the response
-                WebResponse iNetResponse = iNetRequest.GetResponse();
+                WebResponse iNetResponse = await iNetRequest.GetResponseAsync();
                 iNetResponse.Close();
                 return true;
             }

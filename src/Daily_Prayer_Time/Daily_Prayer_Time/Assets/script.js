@@ -1,1 +1,1 @@
-'JSInterface.doThings();';
+JSInterface.doThings();
