@@ -16,30 +16,30 @@ namespace com.belmerex.DailyPrayerTime
             {
                 try
                 {
-                    System.Net.CookieCollection panes = new System.Net.CookieCollection();
-                    string[] temppanes = cookieString.Split(';');
-                    foreach (string tempp in temppanes)
+                    System.Net.CookieCollection cookies = new System.Net.CookieCollection();
+                    string[] cookiePairs = cookieString.Split(';');
+                    foreach (string cookiePair in cookiePairs)
                     {
-                        string[] temppane = tempp.Split('=');
-                        if (temppane[0].Contains(":"))
+                        string[] nameAndValue = cookiePair.Split('=');
+                        if (nameAndValue[0].Contains(":"))
                         {
-                            temppane[0] = temppane[0].Substring(0, temppane[0].IndexOf(":"));
+                            nameAndValue[0] = nameAndValue[0].Substring(0, nameAndValue[0].IndexOf(":"));
                         }
                         try
                         {
-                            panes.Add(new System.Net.Cookie() { Name = temppane[0], Value = temppane[1] });
+                            cookies.Add(new System.Net.Cookie() { Name = nameAndValue[0], Value = nameAndValue[1] });
                         }
                         catch (Exception) { }
                         //Save location
-                        if (temppane[0].Contains("location"))
+                        if (nameAndValue[0].Contains("location"))
                         {
-                            string coordinates;
+                            string locations;
                             using (StreamReader reader = new StreamReader(MainActivity.assets.Open("locations")))
                             {
-                                coordinates = reader.ReadToEnd();
+                                locations = reader.ReadToEnd();
                             }
-                            string path = coordinates.Split('\n')[int.Parse(temppane[1])].Split('=')[1].Split('>')[0].Split('"')[1];
-                            MainActivity.SetLocation(path);
+                            string location = locations.Split('\n')[int.Parse(nameAndValue[1])].Split('=')[1].Split('>')[0].Split('"')[1];
+                            MainActivity.SetLocation(location);
                         }
 
                     }                    
@@ -51,7 +51,7 @@ namespace com.belmerex.DailyPrayerTime
         {
             try
             {
-                String encoded = Android.Util.Base64.EncodeToString((System.Text.Encoding.UTF8.GetBytes(MainActivity.jsInjection)), Android.Util.Base64Flags.NoWrap);
+                String encoded = Android.Util.Base64.EncodeToString(System.Text.Encoding.UTF8.GetBytes(MainActivity.jsInjection), Android.Util.Base64Flags.NoWrap);
                 view.LoadUrl("javascript:(function() {var parent = document.getElementsByTagName('head').item(0);var script = document.createElement('script');script.type = 'text/javascript';script.innerText = window.atob('" + encoded + "');parent.appendChild(script)})()");
             }
             catch { }
