@@ -29,7 +29,7 @@ namespace com.belmerex.DailyPrayerTime
         public static JavaScriptInterface jsInterface;      
        
         public static string url;
-        bool popedup = false;
+        bool poppedUp = false;
         Android.Support.V4.App.Fragment[] _fragments;
         public static AssetManager assets;
         public static FragmentManager fm;
@@ -79,11 +79,11 @@ namespace com.belmerex.DailyPrayerTime
         }
         public async System.Threading.Tasks.Task<bool> CheckInternetConnection()
         {
-            string CheckUrl = "http://times-portal.example";
+            string checkUrl = "http://times-portal.example";
             try
             {
               
-                HttpWebRequest iNetRequest = (HttpWebRequest)WebRequest.Create(CheckUrl);
+                HttpWebRequest iNetRequest = (HttpWebRequest)WebRequest.Create(checkUrl);
                 // Set the Timeout to 5 seconds.
                 iNetRequest.Timeout = 5000;
                 iNetRequest.Proxy = new ProxyInfoProvider().GetProxySettings();
@@ -113,7 +113,6 @@ namespace com.belmerex.DailyPrayerTime
                 }
                 transaction.AddToBackStack(null);
                 // Create and show the dialog.
-                AssetManager assets = this.Assets;
                 string about = ex.Message;
                 DialogFragment newFragment = AboutDialogFragment.NewInstance(null, about);
                 newFragment.Show(transaction, "connection");
@@ -167,14 +166,14 @@ namespace com.belmerex.DailyPrayerTime
             Android.Content.ISharedPreferences prefs = Android.App.Application.Context.GetSharedPreferences("UserInfo", 0);
             Android.Content.ISharedPreferencesEditor editor = prefs.Edit();
             bool rated = prefs.GetBoolean("rated", false);
-            if (popedup == false)
+            if (poppedUp == false)
             {
                 if (rated != true)
                 {
                     try
                     {
-                        int nBuses = prefs.GetInt("nbuses", 5);
-                        if (nBuses == 0)
+                        int startsBeforeRating = prefs.GetInt("nbuses", 5);
+                        if (startsBeforeRating == 0)
                         {
                             string installer = Android.App.Application.Context.PackageManager.GetInstallerPackageName(Android.App.Application.Context.PackageName);
                             if (installer == null || (installer != null && "com.android.vending".Equals(installer)) || (installer != null && "com.google.android.feedback".Equals(installer)))
@@ -186,7 +185,6 @@ namespace com.belmerex.DailyPrayerTime
                                     transaction.Remove(fragmentOld);
                                 }
                                 transaction.AddToBackStack(null);                               
-                                AssetManager assets = this.Assets;
                                 string about = "الرجاء تقييم التطبيق";
                                 DialogFragment newFragment = AboutDialogFragment.NewInstance(null, about);
                                 newFragment.Show(transaction, "rate");
@@ -204,7 +202,7 @@ namespace com.belmerex.DailyPrayerTime
                         }
                         if (rated != true)
                         {
-                            if (nBuses == 0)
+                            if (startsBeforeRating == 0)
                             {
                                 editor.PutInt("nbuses", 5);
                             }
@@ -217,7 +215,7 @@ namespace com.belmerex.DailyPrayerTime
                     }
                     catch { }
                 }
-                popedup = true;
+                poppedUp = true;
             }
         }
     }
