@@ -34,22 +34,22 @@ namespace com.belmerex.DailyPrayerTime
 
         public View WebMap(LayoutInflater inflater)
         {
-            double[] days;
+            double[] coordinates;
             if (MainActivity.GetLocation() == null || MainActivity.GetLocation().Split(',').Count<string>() < 8)
             {
-                days = "33,52,19,35,30,35,1,1,2,46".Split(',').Select(n => Convert.ToDouble(n)).ToArray();
+                coordinates = "33,52,19,35,30,35,1,1,2,46".Split(',').Select(n => Convert.ToDouble(n)).ToArray();
             }
             else
             {
-                days = MainActivity.GetLocation().Split(',').Select(n => Convert.ToDouble(n)).ToArray();
+                coordinates = MainActivity.GetLocation().Split(',').Select(n => Convert.ToDouble(n)).ToArray();
             }
-            double mylatitude = days[0] + days[1] / 60 + days[2] / 3600;
-            if(days[6] == 0)
+            double mylatitude = coordinates[0] + coordinates[1] / 60 + coordinates[2] / 3600;
+            if(coordinates[6] == 0)
             {
                 mylatitude = -1 * mylatitude;
             }
-            double mylongitude = days[3] + days[4] / 60 + days[5] / 3600;
-            if (days[7] == 0)
+            double mylongitude = coordinates[3] + coordinates[4] / 60 + coordinates[5] / 3600;
+            if (coordinates[7] == 0)
             {
                 mylongitude = -1 * mylongitude;
             }
