@@ -12,9 +12,9 @@ namespace com.belmerex.DailyPrayerTime
         Context activity;
 
         /** Instantiate the interface and set the context */
-        public JavaScriptInterface(Context activiy)
+        public JavaScriptInterface(Context activity)
         {
-            this.activity = activiy;
+            this.activity = activity;
 
         }
 
