@@ -5,7 +5,7 @@ using Android.Widget;
 using com.belmerex.DailyPrayerTime;
 using Xunit;
 
-public class JobTests
+public class AppTests
 {
     static WebView PrayerTimes(Activity app) => (WebView)app.FindViewById(Resource.Id.webview);
 
